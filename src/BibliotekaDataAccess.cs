@@ -12,7 +12,7 @@ public class BibliotekaDataAccess
 
     public static int vratiSredstvoID()
     {
-        string commandString = string.Format("SELECT id_autora FROM Autor WHERE ime =Ivo");
+        string commandString = string.Format("SELECT id_autora FROM Autor WHERE ime ='Ivo'");
         OleDbConnection conn = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, conn);
         object rezultat = cmd.ExecuteScalar();
