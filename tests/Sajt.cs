@@ -17,6 +17,8 @@ public class Sajt : MarshalByRefObject
         File.Copy(Path.Combine(izvor, "Biblioteka.ashx"), Path.Combine(sajt, "Biblioteka.ashx"));
         Process.Start(new ProcessStartInfo("sqlite3", "Biblioteka.mdb \".read '" + Path.Combine(izvor, "Biblioteka.sql") + "'\"")
             { WorkingDirectory = sajt, UseShellExecute = false }).WaitForExit();
+        // Each site's file watchers take about ten inotify instances, and a user may have only 128; the tests need none.
+        Environment.SetEnvironmentVariable("MONO_MANAGED_WATCHER", "disabled");
         return (Sajt)ApplicationHost.CreateApplicationHost(typeof(Sajt), "/", sajt);
     }
 
