@@ -52,7 +52,7 @@ public class BibliotekaDataAccess
         conn.Close();
         try
         {
-            return (string)rezultat.ToString();
+            return rezultat.ToString();
         }
         catch (Exception ex)
         {
@@ -69,7 +69,7 @@ public class BibliotekaDataAccess
         conn.Close();
         try
         {
-            return (string)rezultat.ToString();
+            return rezultat.ToString();
         }
         catch (Exception ex)
         {
@@ -86,7 +86,7 @@ public class BibliotekaDataAccess
         conn.Close();
         try
         {
-            return (string)rezultat.ToString();
+            return rezultat.ToString();
         }
         catch (Exception ex)
         {
