@@ -249,7 +249,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT * from KnjigaPregled";
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -263,7 +262,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT * from ViewKnjiga where id_knjige=" + idKnjige;
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -277,7 +275,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT id_knjige,naziv_knjige,zanr, izdavac,godina,grupa,broj,opis from ViewKnjiga where ime like ? and prezime like ?";
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -293,7 +290,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT id_autora, ime, prezime from Autor ";
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -307,7 +303,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT id_autora, ime, prezime from Autor where id_autora="+id;
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -321,7 +316,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT id_zanra, zanr from Zanr where id_zanra=" + id;
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -335,7 +329,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT id_izdavaca, izdavac from Izdavac where id_izdavaca=" + id;
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -349,7 +342,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT id_grupe, grupa from Grupa where id_grupe=" + id;
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -363,7 +355,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT id_autora, ime, prezime from ViewKnjiga where id_knjige="+id;
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -377,7 +368,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT * from Zanr";
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -391,7 +381,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT * from Izdavac";
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -405,7 +394,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT * from Grupa";
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
@@ -419,7 +407,6 @@ public class BibliotekaDataAccess
     {
         string d = "SELECT ime, prezime, opis from ViewKnjiga where id_knjige=?";
         string commandString = string.Format(d);
-        result = null;
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
         OleDbCommand cmd = new OleDbCommand(commandString, connection);
