@@ -251,7 +251,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -264,7 +263,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -292,7 +290,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -305,7 +302,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -318,7 +314,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -331,7 +326,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -344,7 +338,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -357,7 +350,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -370,7 +362,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -383,7 +374,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
@@ -396,7 +386,6 @@ public class BibliotekaDataAccess
         string commandString = string.Format(d);
         result = new DataTable();
         OleDbConnection connection = ConnectionManager.getConnection();
-        OleDbCommand cmd = new OleDbCommand(commandString, connection);
         OleDbDataAdapter da = new OleDbDataAdapter(commandString, connection);
         da.Fill(result);
         connection.Close();
